@@ -1,0 +1,5 @@
+public interface IApplyEffect
+{
+    void ApplyHealthEffect(HealthPotionSO healthPotion);
+    void ApplyDamageEffect(DamagePotionSO damagePotion);
+}

@@ -1,0 +1,5 @@
+public interface PlayerBase
+{
+    void EnterState(PlayerGeneral movement);
+    void UpdateState(PlayerGeneral movement);
+}

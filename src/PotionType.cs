@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public enum PotionType 
+{ Health, Damage }

@@ -1,0 +1,2 @@
+public enum RaceType
+{ Human,  Goblin, Dwarf }
