@@ -1,0 +1,7 @@
+// The host's part: the game scene.
+public static class GameScene
+{
+    public static void Build()
+    {
+    }
+}
