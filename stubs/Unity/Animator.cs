@@ -145,7 +145,13 @@ namespace UnityEngine
                     for (float t = time + (s.loop && from > 0 ? MathF.Floor(from / s.length) * s.length : 0f); t <= to; t += s.loop ? s.length : float.MaxValue)
                         if (t > from) gameObject.SendMessage(function);
                 if (l.swung != null) l.swung.localPosition = l.rest + s.swingOffset * Mathf.Sin(Mathf.PI * Math.Min(1f, to % (s.length + 1e-6f) / s.length));
-                if (!s.loop && l.time >= s.length && l.state == s) Leave(l);
+                if (!s.loop && l.time >= s.length && l.state == s)
+                {
+                    Leave(l);
+                    // Back to a looping state of this layer whose condition still holds.
+                    var next = _controller.states.FirstOrDefault(x => x.layer == s.layer && x.loop && _conditions[x]);
+                    if (next != null) Enter(next, 0f);
+                }
             }
             foreach (var t in _triggers) _bools[t] = false;
             _triggers.Clear();

@@ -59,7 +59,7 @@ namespace UnityEngine
         /// <summary>This frame's motion over deltaTime.</summary>
         public Vector3 velocity => _frame == Engine.frame && Time.deltaTime > 0 ? _frameMotion / Time.deltaTime : Vector3.zero;
 
-        /// <summary>Moves by motion; moving down, it stops on top of a solid box under it.</summary>
+        /// <summary>Moves by motion; moving down, it stops on top of a solid box under it (one whose top is below its middle).</summary>
         public void Move(Vector3 motion)
         {
             var (min, max) = Box();
@@ -68,7 +68,7 @@ namespace UnityEngine
                 {
                     var (bmin, bmax) = c.Box();
                     bool under = min.x + motion.x < bmax.x && max.x + motion.x > bmin.x && min.z + motion.z < bmax.z && max.z + motion.z > bmin.z;
-                    if (under && bmax.y <= min.y + 1e-4f && bmax.y > min.y + motion.y) motion.y = bmax.y - min.y;
+                    if (under && bmax.y <= (min.y + max.y) / 2f && bmax.y > min.y + motion.y) motion.y = bmax.y - min.y;
                 }
             transform.position += motion;
             if (_frame != Engine.frame) { _frame = Engine.frame; _frameMotion = Vector3.zero; }
