@@ -72,7 +72,7 @@ public static class GameScene
         var p = player.transform;
         Make("GroundCheck", p, tag: Tags.GroundCheck, layer: IgnoreRaycast);
         var followDefault = Make("PositionDefault", p, new Vector3(0.5f, 1.7f, -2.5f), Tags.PositionDefault, IgnoreRaycast).transform;
-        var followBowed = Make("PositionBowed", p, new Vector3(0.6f, 1.6f, -1.2f), Tags.PositionBowed, IgnoreRaycast).transform;
+        var followBowed = Make("PositionBowed", p, new Vector3(0.25f, 1.6f, -1.2f), Tags.PositionBowed, IgnoreRaycast).transform;
         var swordBack = Make("SwordPositionDefault", p, new Vector3(0, 1.3f, -0.25f), Tags.SwordPositionDefault, IgnoreRaycast).transform;
         Make("SwordPositionEquiped", p, new Vector3(0.35f, 1f, 0.3f), Tags.SwordPositionEquiped, IgnoreRaycast);
         var bowBack = Make("BowPositionDefault", p, new Vector3(-0.1f, 1.3f, -0.25f), Tags.BowPositionDefault, IgnoreRaycast).transform;
