@@ -1,21 +1,13 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 public class EnemyTests
 {
-    static Session Game(bool freshPrefs = true)
-    {
-        var s = new Session("MainMenuScene", freshPrefs);
-        s.Run("click Play", "wait 0.2");
-        return s;
-    }
-
-    static Transform Player => GameObject.FindGameObjectWithTag("Player").transform;
     static EnemyStats Stats(string path) => Resources.Load<EnemyStats>("Characters/Enemy/" + path);
     static EnemyStats DwarfStats => Stats("Dwarf/DwarfStats1");
     static EnemyStats GoblinStats => Stats("Goblin/GoblinStats1");
-    static int Count(string text, string part) => text.Split(part).Length - 1;
 
     [Fact]
     public void DwarfSeesChasesAndHitsThePlayerDuringItsAttacksThenStopsOutOfSight()
@@ -39,9 +31,9 @@ public class EnemyTests
     public void DwarfSeesOnlyStrictlyWithinItsViewDistance()
     {
         using var s = Game();
-        Player.position = new Vector3(0, 0, 12);
+        PlayerBody.position = new Vector3(0, 0, 12);
         Assert.DoesNotContain("DwarfReaction", s.Run("wait 0.5"));
-        Player.position = new Vector3(0, 0, 12.1f);
+        PlayerBody.position = new Vector3(0, 0, 12.1f);
         Assert.Contains("DwarfReaction", s.Run("wait 0.5"));
     }
 
@@ -62,8 +54,7 @@ public class EnemyTests
     {
         using var s = Game();
         s.Run("press a", "wait 2", "release a", "press w", "wait 1", "release w");
-        var goblin = Object.FindObjectOfType<Goblin>().GetComponent<Animator>();
-        while (!goblin.GetCurrentAnimatorStateInfo(0).IsName("Shoot")) s.Run("wait 0.02");
+        while (!s.Run("wait 0.02", "show Goblin").Contains("L0:Shoot")) { }
         s.Run("wait 0.7", "press w", "wait 0.6", "release w");
         Assert.Single(Object.FindObjectsOfType<GoblinArrow>());
         Assert.Equal(100, Object.FindObjectOfType<PlayerStats>().CharacterHealth);
@@ -110,9 +101,9 @@ public class EnemyTests
             Assert.Contains("LosePanel", panel);
             Assert.Contains("text \"Losses: 1\"", panel);
             Assert.Contains("cursor None visible", panel);
-            float x = Player.position.x;
+            float x = PlayerBody.position.x;
             s.Run("press a", "wait 1", "release a", "wait 3");
-            Assert.Equal(x, Player.position.x);
+            Assert.Equal(x, PlayerBody.position.x);
             Assert.Equal(1, PlayerPrefs.GetInt("LossCount"));
             s.Run("click LosePanel/MainMenu");
             Assert.Equal("MainMenuScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);

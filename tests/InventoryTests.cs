@@ -1,20 +1,13 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 public class InventoryTests
 {
-    static Session Game()
-    {
-        var s = new Session("MainMenuScene");
-        s.Run("click Play", "wait 0.2");
-        return s;
-    }
-
     static PlayerStats Stats => Object.FindObjectOfType<PlayerStats>();
     static Inventory Inventory => Object.FindObjectOfType<PlayerGeneral>().Inventory.GetComponent<Inventory>();
     static GameObject Pickup(string name) => Object.FindObjectsOfType<AddItemToInventory>().FirstOrDefault(p => p.name == name)?.gameObject;
-    static int Count(string text, string part) => text.Split(part).Length - 1;
     // Walks back over both health potions and the damage potion.
     static readonly string[] PickAllPotions = { "press s", "wait 2", "release s", "wait 0.1" };
 
@@ -114,8 +107,8 @@ public class InventoryTests
         using var s = Game();
         s.Run(PickAllPotions);
         s.Run("tap i");
-        var container = Object.FindObjectOfType<InventoryCell>().transform.parent;
-        var cell = container.GetChild(0);
+        var cell = Object.FindObjectOfType<InventoryCell>().transform;
+        var container = cell.parent;
         s.Run("drag InventoryCell(Clone) 300 200");
         Assert.Equal(new Vector3(300, 200, 0), cell.position);
         Assert.Same(container, cell.parent);

@@ -1,23 +1,17 @@
 using UnityEngine;
 using Xunit;
+using static Session;
 
 public class MovementTests
 {
-    static Session Game()
-    {
-        var s = new Session("MainMenuScene");
-        s.Run("click Play", "wait 0.2");
-        return s;
-    }
 
-    static Transform Player => GameObject.FindGameObjectWithTag("Player").transform;
 
     static float Forward(Session s, params string[] before)
     {
         s.Run(before);
-        float z = Player.position.z;
+        float z = PlayerBody.position.z;
         s.Run("press w", "wait 1", "release w", "wait 0.1");
-        return Player.position.z - z;
+        return PlayerBody.position.z - z;
     }
 
     [Fact]
@@ -33,16 +27,16 @@ public class MovementTests
     {
         using var s = Game();
         s.Run("press leftShift", "press w", "wait 0.5", "release leftShift", "wait 0.1");
-        float z = Player.position.z;
+        float z = PlayerBody.position.z;
         s.Run("wait 1");
-        Assert.InRange(Player.position.z - z, 3.8f, 4.1f);
+        Assert.InRange(PlayerBody.position.z - z, 3.8f, 4.1f);
     }
 
     [Fact]
     public void CrouchShrinksTheControllerMovesAtCrouchSpeedAndStandsAgain()
     {
         using var s = Game();
-        var controller = Player.GetComponent<CharacterController>();
+        var controller = PlayerBody.GetComponent<CharacterController>();
         Assert.InRange(Forward(s, "tap c"), 2.8f, 3.1f);
         Assert.Equal(1.34f, controller.height, 3);
         Assert.Equal(0.58f, controller.center.y, 3);
@@ -59,9 +53,9 @@ public class MovementTests
         string jump = s.Run("tap space", "wait 0.3");
         Assert.Contains("♪ Player: JumpingStep", jump);
         Assert.DoesNotContain("Landing", jump);
-        Assert.True(Player.position.y > 1.5f);
+        Assert.True(PlayerBody.position.y > 1.5f);
         Assert.Contains("♪ Player: LandingStep", s.Run("wait 1.5"));
-        Assert.InRange(Player.position.y, -0.05f, 0.01f);
+        Assert.InRange(PlayerBody.position.y, -0.05f, 0.01f);
     }
 
     [Fact]
@@ -77,7 +71,7 @@ public class MovementTests
     {
         using var s = Game();
         s.Run("look 50 0", "wait 0.1");
-        Assert.Equal(50f, Player.eulerAngles.y, 1);
+        Assert.Equal(50f, PlayerBody.eulerAngles.y, 1);
         var follow = GameObject.FindGameObjectWithTag("PositionDefault").transform;
         s.Run("look 0 -200", "wait 0.1");
         Assert.Equal(270f, follow.localEulerAngles.x, 1);
@@ -93,11 +87,11 @@ public class MovementTests
         var follow = GameObject.FindGameObjectWithTag("PositionDefault").transform;
         Assert.Equal(follow.position, Camera.main.transform.position);
         var rig = Object.FindObjectOfType<CameraRig>().transform;
-        float gap = Player.position.z - rig.position.z;
+        float gap = PlayerBody.position.z - rig.position.z;
         Assert.InRange(gap, 0.01f, 2f);
         s.Run("wait 1");
-        Assert.True(Player.position.z - rig.position.z < gap / 10);
-        Assert.Equal(Player.position + new Vector3(0, 2, -4), Object.FindObjectOfType<camera_follow>().transform.position);
+        Assert.True(PlayerBody.position.z - rig.position.z < gap / 10);
+        Assert.Equal(PlayerBody.position + new Vector3(0, 2, -4), Object.FindObjectOfType<camera_follow>().transform.position);
     }
 
     [Fact]
@@ -111,7 +105,7 @@ public class MovementTests
 
         s.Run("press w", "wait 0.5", "release w", "tap escape", "click Restart", "wait 0.1");
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(0f, Player.position.z, 2);
+        Assert.Equal(0f, PlayerBody.position.z, 2);
         s.Run("tap escape", "click MainMenu");
         Assert.Equal("MainMenuScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         s.Run("scene GameScene", "wait 0.1", "tap escape", "click Quit");

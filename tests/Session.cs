@@ -25,5 +25,16 @@ public sealed class Session : IDisposable
         return _out.ToString().Substring(start);
     }
 
+    /// <summary>From the main menu into the game, as a player does.</summary>
+    public static Session Game(bool freshPrefs = true)
+    {
+        var s = new Session("MainMenuScene", freshPrefs);
+        s.Run("click Play", "wait 0.2");
+        return s;
+    }
+
+    public static Transform PlayerBody => GameObject.FindGameObjectWithTag("Player").transform;
+    public static int Count(string text, string part) => text.Split(part).Length - 1;
+
     public void Dispose() => Assert.True(PlayerLoop.Errors == 0, _out.ToString());
 }

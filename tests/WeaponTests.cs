@@ -2,16 +2,10 @@ using System.Linq;
 using Cinemachine;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 public class WeaponTests
 {
-    static Session Game()
-    {
-        var s = new Session("MainMenuScene");
-        s.Run("click Play", "wait 0.2");
-        return s;
-    }
-
     static string[] Shot => new[] { "press mouse0", "wait 0.3", "release mouse0", "wait 0.5" };
     static int Health(string enemy) => Resources.Load<EnemyStats>($"Characters/Enemy/{enemy}/{enemy}Stats1").CharacterHealth;
 

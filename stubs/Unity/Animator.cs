@@ -44,10 +44,9 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal string name, tag;
+        internal string tag;
         public float normalizedTime { get; internal set; }
         public bool IsTag(string t) => tag == t;
-        public bool IsName(string n) => name == n;
     }
 
     public class Animator : Behaviour
@@ -100,8 +99,8 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             var l = LayerOf(layerIndex);
-            return l.state == null ? new AnimatorStateInfo { name = "", tag = "" }
-                : new AnimatorStateInfo { name = l.state.name, tag = l.state.tag, normalizedTime = l.time / l.state.length };
+            return l.state == null ? new AnimatorStateInfo { tag = "" }
+                : new AnimatorStateInfo { tag = l.state.tag, normalizedTime = l.time / l.state.length };
         }
 
         void Enter(AnimatorState s, float time)

@@ -52,8 +52,6 @@ namespace UnityEngine
             return Engine.Instantiate(original, null, position, rotation);
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Engine.Instantiate(original, null, null, null);
-
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         /// <summary>Components of active game objects in scene order, then loaded assets.</summary>

@@ -89,7 +89,7 @@ namespace UnityEngine
                     default: Out.WriteLine($"unknown command: {words[0]}"); break;
                 }
             }
-            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException)
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
             {
                 Out.WriteLine(e is ArgumentException ? e.Message : $"cannot read: {line}");
             }
