@@ -82,7 +82,6 @@ namespace UnityEngine
         internal static void Deactivate(GameObject g)
         {
             foreach (var mb in g.components.OfType<MonoBehaviour>().Where(m => m.awoken && m.enabled).ToList()) Call(mb, "OnDisable");
-            foreach (var co in coroutines.Where(co => co.owner.gameObject == g)) co.done = true;
         }
 
         internal static void Step(Coroutine co)
@@ -198,6 +197,7 @@ namespace UnityEngine
             }
             Physics.Step();
             Send("Update");
+            // Coroutines end with their object: destroyed or inactive.
             foreach (var co in coroutines.ToList())
                 if (!co.done && (co.owner.IsDead || !co.owner.gameObject.activeInHierarchy)) co.done = true;
                 else if (!co.done && co.lastFrame != frame && Time.time >= co.waitUntil - 1e-5f) Step(co);
