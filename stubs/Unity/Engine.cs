@@ -26,7 +26,8 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> SceneOrder() =>
             objects.Where(g => g.transform.parent == null).ToList().SelectMany(g => g.transform.Subtree()).Where(g => g.Live);
 
-        internal static IEnumerable<T> Live<T>() where T : Component =>
+        /// <summary>Components of active game objects in scene order.</summary>
+        internal static IEnumerable<T> Live<T>() =>
             SceneOrder().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
 
         static MethodInfo Find(Type type, string name)
@@ -231,12 +232,7 @@ namespace UnityEngine
                 return;
             }
             foreach (var g in SceneOrder().Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
-            objects.Clear();
-            coroutines.Clear();
-            invokes.Clear();
-            pendingStart.Clear();
-            destroyQueue.Clear();
-            Physics.Clear();
+            ClearScene();
             SceneManager.active = scene;
             deferred++;
             try { Guard(build); }
@@ -245,12 +241,22 @@ namespace UnityEngine
                 if (root.Live && root.activeInHierarchy) Activate(root);
         }
 
+        static void ClearScene()
+        {
+            objects.Clear();
+            coroutines.Clear();
+            invokes.Clear();
+            pendingStart.Clear();
+            destroyQueue.Clear();
+            Physics.Clear();
+        }
+
         /// <summary>A new run of the program: no scene, clock at zero, saved prefs read again.</summary>
         internal static void Reset()
         {
             foreach (var g in SceneOrder().ToList()) g.destroyed = true;
-            objects.Clear(); assets.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); pendingStart.Clear();
-            Physics.Clear();
+            ClearScene();
+            assets.Clear();
             Resources.cache.Clear();
             PlayerPrefs.Load();
             InputSystem.InputAction.enabledActions.Clear();

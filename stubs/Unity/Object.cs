@@ -57,8 +57,7 @@ namespace UnityEngine
         /// <summary>Components of active game objects in scene order, then loaded assets.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            var found = Engine.SceneOrder().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components).OfType<T>().ToList();
+            var found = Engine.Live<T>().ToList();
             found.AddRange(Engine.assets.OfType<T>().Where(a => !a.destroyed));
             return found.ToArray();
         }

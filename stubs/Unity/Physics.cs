@@ -94,6 +94,7 @@ namespace UnityEngine
 
         internal static IEnumerable<Collider> All() => Engine.Live<Collider>().Where(c => c.Active);
         internal static IEnumerable<Collider> Solids() => All().Where(c => !c.isTrigger);
+        static IEnumerable<Collider> OnLayers(int layerMask) => All().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0);
 
         static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b) =>
             a.min.x < b.max.x && a.max.x > b.min.x && a.min.y < b.max.y && a.max.y > b.min.y && a.min.z < b.max.z && a.max.z > b.min.z;
@@ -148,7 +149,7 @@ namespace UnityEngine
             Vector3 d = direction.normalized;
             float best = maxDistance;
             bool hit = false;
-            foreach (var c in All().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0))
+            foreach (var c in OnLayers(layerMask))
             {
                 var (min, max) = c.Box();
                 float near = 0f, far = float.MaxValue;
@@ -175,7 +176,7 @@ namespace UnityEngine
         /// <summary>Whether any box on the mask's layers comes within radius of the position.</summary>
         public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers)
         {
-            foreach (var c in All().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0))
+            foreach (var c in OnLayers(layerMask))
             {
                 var (min, max) = c.Box();
                 Vector3 nearest = Vector3.Max(min, Vector3.Min(max, position));
