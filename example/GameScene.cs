@@ -266,7 +266,7 @@ public static class GameScene
         c.AddState("Shoot", layer: 1, length: 0.5f, when: a => a.GetBool(AnimatorParams.Release) && !a.GetBool(AnimatorParams.Aiming))
             .Event(0f, "ShootArrow").Event(0f, "PlayShootArrowSound");
         c.AddState("Hit1", layer: 2, length: 0.6f, tag: "Attack").Swing("SwordPositionEquiped", new Vector3(0, 0, 1.2f));
-        c.AddState("Death", layer: 3, length: 1f, when: a => a.GetBool(AnimatorParams.IsDead));
+        c.AddState("Death", layer: 3, length: 1f, when: a => a.GetBool(AnimatorParams.IsDead)).Event(1f, "FreezeGame");
         return c;
     }
 

@@ -101,8 +101,9 @@ public class EnemyTests
             Assert.Contains("LosePanel", panel);
             Assert.Contains("text \"Losses: 1\"", panel);
             Assert.Contains("cursor None visible", panel);
+            Assert.Contains("timeScale 0", panel);
             float x = PlayerBody.position.x;
-            s.Run("press a", "wait 1", "release a", "wait 3");
+            Assert.DoesNotContain("AUe", s.Run("press a", "wait 1", "release a", "wait 3"));
             Assert.Equal(x, PlayerBody.position.x);
             Assert.Equal(1, PlayerPrefs.GetInt("LossCount"));
             s.Run("click LosePanel/MainMenu");
@@ -113,7 +114,9 @@ public class EnemyTests
             Assert.Contains("text \"Losses: 1\"", s.Run("show Canvas/FinishGame"));
             s.Run("press d", "wait 1.5", "release d", "wait 19", "click LosePanel/Restart", "wait 0.1");
             Assert.Contains("text \"Losses: 2\"", s.Run("show Canvas/FinishGame"));
-            Assert.Contains("text \"Health: 100\"", s.Run("show Canvas/HealthText"));
+            string restarted = s.Run("show Canvas/HealthText");
+            Assert.Contains("text \"Health: 100\"", restarted);
+            Assert.Contains("timeScale 1", restarted);
         }
     }
 
