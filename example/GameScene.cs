@@ -35,9 +35,7 @@ public static class GameScene
         mainCamera.AddComponent<AudioSource>();
         var virtualCamera = Make("VirtualCamera").AddComponent<CinemachineVirtualCamera>();
 
-        var ground = Make("Ground", layer: Ground).AddComponent<BoxCollider>();
-        ground.center = new Vector3(0, -0.5f, 0);
-        ground.size = new Vector3(100, 1, 100);
+        Box(Make("Ground", layer: Ground), new Vector3(0, -0.5f, 0), new Vector3(100, 1, 100));
 
         // The Potions object whose effects outlive the picked-up ones.
         Make("Potion", at: new Vector3(10, 0.5f, -10), layer: IgnoreRaycast).AddComponent<Potions>().Set("_playerStats", playerStats);
@@ -80,10 +78,7 @@ public static class GameScene
 
         var swordObject = Make("Sword", swordBack, tag: Tags.Sword, layer: IgnoreRaycast);
         var sword = swordObject.AddComponent<Sword>().Set("_sword", swordItem).Set("_playerStats", playerStats);
-        var blade = swordObject.AddComponent<BoxCollider>();
-        blade.isTrigger = true;
-        blade.center = new Vector3(0, 0, 0.3f);
-        blade.size = new Vector3(0.1f, 0.1f, 0.6f);
+        Box(swordObject, new Vector3(0, 0, 0.3f), new Vector3(0.1f, 0.1f, 0.6f), trigger: true);
 
         var arrowPrefab = Projectile("Arrow", 0.6f);
         arrowPrefab.AddComponent<Arrow>().Set("_playerStats", playerStats);
@@ -112,10 +107,7 @@ public static class GameScene
         dwarf.AddComponent<DwarfAttacking>().Set("_enemyStats", dwarfStats).Set("_obstacleMask", (LayerMask)(1 << Obstacle));
         var axe = Make("Axe", dwarf.transform, new Vector3(0.35f, 1f, 0.4f));
         axe.AddComponent<Axe>().Set("_playerStats", playerStats).Set("_enemyStats", dwarfStats);
-        var axeBox = axe.AddComponent<BoxCollider>();
-        axeBox.isTrigger = true;
-        axeBox.center = new Vector3(0, 0, 0.25f);
-        axeBox.size = new Vector3(0.1f, 0.1f, 0.5f);
+        Box(axe, new Vector3(0, 0, 0.25f), new Vector3(0.1f, 0.1f, 0.5f), trigger: true);
 
         var goblinArrow = Projectile("GoblinArrow", 0.5f);
         goblinArrow.AddComponent<GoblinArrow>().Set("_stats", playerStats).Set("_enemyStats", goblinStats);
@@ -126,7 +118,7 @@ public static class GameScene
         Make("positionShoot", goblin.transform, new Vector3(0, 1f, 0.2f)).AddComponent<positionShoot>();
 
         var wall = Make("Wall", at: new Vector3(-12, 1.5f, 0), layer: Obstacle);
-        wall.AddComponent<BoxCollider>().size = new Vector3(0.5f, 4, 4);
+        Box(wall, Vector3.zero, new Vector3(0.5f, 4, 4));
         wall.AddComponent<Borders>();
 
         // Pickups and the camp fire.
@@ -135,10 +127,7 @@ public static class GameScene
         Pickup("DamagePotion", new Vector3(0, 0.5f, -7), damagePotion, playerStats);
         Pickup("SwordPickup", new Vector3(-3, 0.5f, -3), swordItem, null);
         var fire = Make("CampFire", at: new Vector3(6, 0, 0), layer: IgnoreRaycast);
-        var fireBox = fire.AddComponent<BoxCollider>();
-        fireBox.isTrigger = true;
-        fireBox.center = new Vector3(0, 0.5f, 0);
-        fireBox.size = new Vector3(1.5f, 1, 1.5f);
+        Box(fire, new Vector3(0, 0.5f, 0), new Vector3(1.5f, 1, 1.5f), trigger: true);
         fire.AddComponent<CampFireScript>().Set("_playerStats", playerStats);
 
         // UI.
@@ -178,9 +167,7 @@ public static class GameScene
     {
         var enemy = Make(name, at: at, tag: Tags.Enemy);
         enemy.transform.rotation = Quaternion.LookRotation(-at);
-        var box = enemy.AddComponent<BoxCollider>();
-        box.center = new Vector3(0, size.y / 2, 0);
-        box.size = size;
+        Box(enemy, new Vector3(0, size.y / 2, 0), size);
         enemy.AddComponent<Animator>().runtimeAnimatorController = animatorController;
         var agent = enemy.AddComponent<NavMeshAgent>();
         agent.speed = 3.5f;
@@ -201,20 +188,24 @@ public static class GameScene
     {
         var projectile = Make(name, layer: IgnoreRaycast).MarkAsPrefab();
         projectile.AddComponent<Rigidbody>();
-        var box = projectile.AddComponent<BoxCollider>();
-        box.isTrigger = true;
-        box.size = new Vector3(0.1f, 0.1f, length);
+        Box(projectile, Vector3.zero, new Vector3(0.1f, 0.1f, length), trigger: true);
         return projectile;
     }
 
     static void Pickup(string name, Vector3 at, AssetItem item, PlayerStats stats)
     {
         var pickup = Make(name, at: at, layer: IgnoreRaycast);
-        var box = pickup.AddComponent<BoxCollider>();
-        box.isTrigger = true;
-        box.size = new Vector3(0.5f, 0.5f, 0.5f);
+        Box(pickup, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), trigger: true);
         pickup.AddComponent<AddItemToInventory>().Set("_item", item);
         if (stats != null) pickup.AddComponent<Potions>().Set("_playerStats", stats);
+    }
+
+    static void Box(GameObject go, Vector3 center, Vector3 size, bool trigger = false)
+    {
+        var box = go.AddComponent<BoxCollider>();
+        box.isTrigger = trigger;
+        box.center = center;
+        box.size = size;
     }
 
     static TMP_Text Text(string name, Transform parent, string text)
