@@ -1,7 +1,7 @@
 /*
  * Damages the player while they stand in this trigger. Entering sets a flag and starts a loop that
  * deals _damageFire, plays a hit voice and then waits _damageInterval. Leaving clears the flag,
- * and the loop ends at its next check.
+ * and the loop ends at its next check; entering again while it still waits keeps that one loop.
  */
 using System.Collections;
 using UnityEngine;
@@ -18,6 +18,7 @@ public class CampFireScript : MonoBehaviour
     private int _damageFire = 10;
 
     private bool _isPlayerInside;
+    private Coroutine _damageCoroutine;
 
     private void Awake()
     {
@@ -29,7 +30,10 @@ public class CampFireScript : MonoBehaviour
         if (other.CompareTag(Tags.Player))
         {
             _isPlayerInside = true;
-            StartCoroutine(TakeDamageFromFire());
+            if (_damageCoroutine == null)
+            {
+                _damageCoroutine = StartCoroutine(TakeDamageFromFire());
+            }
         }
     }
     private void OnTriggerExit(Collider other)
@@ -49,5 +53,6 @@ public class CampFireScript : MonoBehaviour
             _playerSounds.AudioSourceGeneral.PlayOneShot(_playerSounds.HitVoiceFemaleSound);
             yield return new WaitForSeconds(_damageInterval);
         }        
+        _damageCoroutine = null;
     }
 }

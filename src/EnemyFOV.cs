@@ -45,9 +45,9 @@ public class EnemyFOV : MonoBehaviour
             if (Vector3.Angle(transform.forward, dirToTarget) < _viewAngle / 2f)
             {
                 RaycastHit hit;
-                // The ray covers the full view radius against obstacle layers only. Any obstacle
-                // on that line within the radius, even one past the player, counts as blocking.
-                if (Physics.Raycast(transform.position, dirToTarget, out hit, _viewRadius, _obstacleMask))
+                // The ray runs against obstacle layers only and stops at the player, so only an
+                // obstacle between the two counts as blocking.
+                if (Physics.Raycast(transform.position, dirToTarget, out hit, Vector3.Distance(transform.position, _target.position), _obstacleMask))
                 {
                     return false;
                 }

@@ -13,7 +13,7 @@ public class JumpState : PlayerBase
 
     public virtual void UpdateState(PlayerGeneral movement) 
     {
-        if (movement.Velocity.y > -2.25f)
+        if (movement.Velocity.y < -2.25f)
         {
             movement.IsFalling = true;
             movement.IsJumping = false;

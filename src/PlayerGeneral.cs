@@ -166,7 +166,10 @@ public class PlayerGeneral : MonoBehaviour
     public bool IsGrounded()
     {
         bool isGrounded = Physics.CheckSphere(_groundPosition.position, _radiusGroundSphere, GroundMask);
-        IsFalling = false;
+        if (isGrounded)
+        {
+            IsFalling = false;
+        }
         return isGrounded;
     }
 
@@ -325,7 +328,7 @@ public class PlayerGeneral : MonoBehaviour
             _bow.CanShoot = false;
             _sword.CanAttack = false;
         }
-        else
+        else if (!IsMenu)
         {
             Cursor.lockState = CursorLockMode.Locked;
             Cursor.visible = false;
@@ -364,7 +367,7 @@ public class PlayerGeneral : MonoBehaviour
             Attacking = true;
             IsArmed = true;
         }
-        else
+        else if (!IsBowed)
         {
             IsArmed = false;
         }

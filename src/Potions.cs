@@ -3,8 +3,8 @@
  * around the position captured in Start. It also applies potion effects to PlayerStats when
  * InventoryCell calls ApplyHealthEffect or ApplyDamageEffect. A health potion adds its bonus at
  * once. A damage potion adds its bonus and shows the timer text, then starts two coroutines: one
- * removes that same bonus after _bonusTimeApplied seconds, and the other counts the text down once
- * per second.
+ * removes every bonus still pending after _bonusTimeApplied seconds, and the other counts the text
+ * down once per second.
  */
 using System.Collections;
 using TMPro;
@@ -13,9 +13,12 @@ using UnityEngine;
 public class Potions : MonoBehaviour, IApplyEffect
 {
     /// <summary>
-    /// Pending reset, kept so a later damage potion can stop it; only one reset is ever pending.
+    /// Pending reset and countdown, kept so a later damage potion can stop them; only one reset is
+    /// ever pending, and it removes the bonuses of every potion it replaced.
     /// </summary>
     private Coroutine _resetEffectCoroutine;
+    private Coroutine _damageTimerCoroutine;
+    private int _pendingDamageBonus;
 
     [SerializeField]
     private float _degreesPerSecond = 15f;
@@ -60,16 +63,18 @@ public class Potions : MonoBehaviour, IApplyEffect
         _isDamagePotionActive = true;
         _damageTimerText.enabled = true;
         _playerStats.IncreaseDamage(damagePotion.DamageBonusApplied);
+        _pendingDamageBonus += damagePotion.DamageBonusApplied;
 
         if (_resetEffectCoroutine != null)
         {
             StopCoroutine(_resetEffectCoroutine);
+            StopCoroutine(_damageTimerCoroutine);
         }
 
-        // The flag and text now switch off _bonusTimeApplied seconds (10 by default) after this
-        // potion rather than the earlier one.
-        _resetEffectCoroutine = StartCoroutine(ResetDamageEffectAfterDelay(damagePotion.DamageBonusApplied, _bonusTimeApplied));
-        StartCoroutine(StartDamageTimer());
+        // The bonuses, flag and text now switch off _bonusTimeApplied seconds (10 by default)
+        // after this potion rather than the earlier one.
+        _resetEffectCoroutine = StartCoroutine(ResetDamageEffectAfterDelay(_pendingDamageBonus, _bonusTimeApplied));
+        _damageTimerCoroutine = StartCoroutine(StartDamageTimer());
     }
 
     public void ApplyHealthEffect(HealthPotionSO healthPotion)
@@ -85,6 +90,7 @@ public class Potions : MonoBehaviour, IApplyEffect
 
         // Reset the damage back to default.
         _playerStats.DecreaseDamage(damageBonus);
+        _pendingDamageBonus = 0;
         _isDamagePotionActive = false;
         _damageTimerText.enabled = false;
     }

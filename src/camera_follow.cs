@@ -1,6 +1,5 @@
 /*
- * Keeps this object at a fixed offset from charRoot, using its own starting position as that
- * offset.
+ * Keeps this object at a fixed offset from charRoot, the one between them at the start.
  */
 using UnityEngine;
 
@@ -12,7 +11,7 @@ public class camera_follow : MonoBehaviour
 
     void Start()
     {
-        offset = transform.position;
+        offset = transform.position - charRoot.transform.position;
     }
 
     void Update()

@@ -40,13 +40,21 @@ public class EnemyTests
     [Fact]
     public void GoblinCannotSeeThroughTheWallButShootsWhenInView()
     {
-        using var s = Game();
-        Assert.DoesNotContain("Goblin", s.Run("press a", "wait 2", "release a", "wait 6"));
-        string shots = s.Run("press w", "wait 1", "release w", "wait 5");
-        Assert.Contains("♪ Goblin: GoblinReaction", shots);
-        Assert.Contains("♪ Goblin: GoblinShootArrow", shots);
-        Assert.Contains("♪ Player: Hit\n♪ Player: HitVoice", shots.Replace("\r", ""));
-        Assert.Equal(90, Object.FindObjectOfType<PlayerStats>().CharacterHealth);
+        using (var s = Game())
+        {
+            Assert.DoesNotContain("Goblin", s.Run("press a", "wait 2", "release a", "wait 6"));
+            string shots = s.Run("press w", "wait 1", "release w", "wait 5");
+            Assert.Contains("♪ Goblin: GoblinReaction", shots);
+            Assert.Contains("♪ Goblin: GoblinShootArrow", shots);
+            Assert.Contains("♪ Player: Hit\n♪ Player: HitVoice", shots.Replace("\r", ""));
+            Assert.Equal(90, Object.FindObjectOfType<PlayerStats>().CharacterHealth);
+        }
+        using (var s = Game())
+        {
+            // In front of the wall, which is then behind the player.
+            PlayerBody.position = new Vector3(-15, 0, 0);
+            Assert.Contains("♪ Goblin: GoblinReaction", s.Run("wait 0.5"));
+        }
     }
 
     [Fact]
@@ -65,13 +73,23 @@ public class EnemyTests
     [Fact]
     public void CampFireBurnsEveryTwoSecondsWhileInsideAndNeedHealPlaysOnce()
     {
-        using var s = Game();
-        string burn = s.Run("press d", "wait 1.5", "release d", "wait 5");
-        Assert.Equal(3, Count(burn, "♪ Player: HitVoice"));
-        Assert.Equal(70, Object.FindObjectOfType<PlayerStats>().CharacterHealth);
-        Assert.DoesNotContain("HitVoice", s.Run("press d", "wait 1", "release d", "wait 4"));
-        string low = s.Run("press a", "wait 1", "release a", "wait 9");
-        Assert.Equal(1, Count(low, "♪ Player: NeedHeal"));
+        using (var s = Game())
+        {
+            string burn = s.Run("press d", "wait 1.5", "release d", "wait 5");
+            Assert.Equal(3, Count(burn, "♪ Player: HitVoice"));
+            Assert.Equal(70, Object.FindObjectOfType<PlayerStats>().CharacterHealth);
+            Assert.DoesNotContain("HitVoice", s.Run("press d", "wait 1", "release d", "wait 4"));
+            string low = s.Run("press a", "wait 1", "release a", "wait 9");
+            Assert.Equal(1, Count(low, "♪ Player: NeedHeal"));
+        }
+        using (var s = Game())
+        {
+            // Out and back in within the interval: still one hit every two seconds.
+            string burn = s.Run("press d", "wait 1.5", "release d", "press d", "wait 0.5", "release d",
+                "press a", "wait 0.5", "release a", "wait 2.5");
+            Assert.Equal(2, Count(burn, "♪ Player: HitVoice"));
+            Assert.Equal(80, Object.FindObjectOfType<PlayerStats>().CharacterHealth);
+        }
     }
 
     [Fact]

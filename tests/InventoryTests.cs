@@ -88,6 +88,14 @@ public class InventoryTests
         string after = s.Run("wait 5.1", "show Canvas");
         Assert.Contains("text \"Damage: 5\"", after);
         Assert.Contains("DamageTimer (0.00, 0.00, 0.00) text hidden", after);
+
+        // A second damage potion while the first still acts: both bonuses end together.
+        var damagePotion = Object.FindObjectsOfType<DamagePotionSO>().First();
+        Inventory.AddItem(damagePotion);
+        Inventory.AddItem(damagePotion);
+        string stacked = s.Run("click InventoryCell(Clone)/Use#2", "wait 2", "click InventoryCell(Clone)/Use#2", "wait 0.02", "show DamageText");
+        Assert.Contains("text \"Damage: 25\"", stacked);
+        Assert.Contains("text \"Damage: 5\"", s.Run("wait 10.1", "show DamageText"));
     }
 
     [Fact]

@@ -54,6 +54,7 @@ public class MovementTests
         Assert.Contains("♪ Player: JumpingStep", jump);
         Assert.DoesNotContain("Landing", jump);
         Assert.True(PlayerBody.position.y > 1.5f);
+        Assert.DoesNotContain("JumpingStep", s.Run("wait 0.3", "tap space", "wait 0.1"));
         Assert.Contains("♪ Player: LandingStep", s.Run("wait 1.5"));
         Assert.InRange(PlayerBody.position.y, -0.05f, 0.01f);
     }
@@ -82,16 +83,27 @@ public class MovementTests
     [Fact]
     public void CamerasFollowThePlayer()
     {
-        using var s = Game();
-        s.Run("press w", "wait 1", "release w");
-        var follow = GameObject.FindGameObjectWithTag("PositionDefault").transform;
-        Assert.Equal(follow.position, Camera.main.transform.position);
-        var rig = Object.FindObjectOfType<CameraRig>().transform;
-        float gap = PlayerBody.position.z - rig.position.z;
-        Assert.InRange(gap, 0.01f, 2f);
-        s.Run("wait 1");
-        Assert.True(PlayerBody.position.z - rig.position.z < gap / 10);
-        Assert.Equal(PlayerBody.position + new Vector3(0, 2, -4), Object.FindObjectOfType<camera_follow>().transform.position);
+        using (var s = Game())
+        {
+            s.Run("press w", "wait 1", "release w");
+            var follow = GameObject.FindGameObjectWithTag("PositionDefault").transform;
+            Assert.Equal(follow.position, Camera.main.transform.position);
+            var rig = Object.FindObjectOfType<CameraRig>().transform;
+            float gap = PlayerBody.position.z - rig.position.z;
+            Assert.InRange(gap, 0.01f, 2f);
+            s.Run("wait 1");
+            Assert.True(PlayerBody.position.z - rig.position.z < gap / 10);
+            Assert.Equal(PlayerBody.position + new Vector3(0, 2, -4), Object.FindObjectOfType<camera_follow>().transform.position);
+        }
+        using (var s = new Session("GameScene"))
+        {
+            // Player and follower placed away from the origin keep the gap they were placed with.
+            var follower = Object.FindObjectOfType<camera_follow>().transform;
+            PlayerBody.position += new Vector3(3, 0, 5);
+            follower.position += new Vector3(3, 0, 5);
+            s.Run("press w", "wait 1", "release w");
+            Assert.Equal(PlayerBody.position + new Vector3(0, 2, -4), follower.position);
+        }
     }
 
     [Fact]
@@ -99,6 +111,7 @@ public class MovementTests
     {
         using var s = Game();
         Assert.Contains("timeScale 0 cursor None visible", s.Run("tap escape", "show"));
+        Assert.Contains("timeScale 0 cursor None visible", s.Run("tap i", "show"));
         Assert.Contains("MenuPanel", s.Run("show Canvas"));
         Assert.Contains("timeScale 1 cursor Locked hidden", s.Run("tap escape", "show"));
         Assert.DoesNotContain("MenuPanel", s.Run("show Canvas"));
