@@ -39,7 +39,8 @@ public class EnemyFOV : MonoBehaviour
     {
         // The target must be strictly inside the radius: with a radius of 10, a player exactly 10
         // units away is not seen.
-        if (Vector3.Distance(transform.position, _target.position) < _viewRadius)
+        float distanceToTarget = Vector3.Distance(transform.position, _target.position);
+        if (distanceToTarget < _viewRadius)
         {
             Vector3 dirToTarget = (_target.position - transform.position).normalized;
             if (Vector3.Angle(transform.forward, dirToTarget) < _viewAngle / 2f)
@@ -47,7 +48,7 @@ public class EnemyFOV : MonoBehaviour
                 RaycastHit hit;
                 // The ray runs against obstacle layers only and stops at the player, so only an
                 // obstacle between the two counts as blocking.
-                if (Physics.Raycast(transform.position, dirToTarget, out hit, Vector3.Distance(transform.position, _target.position), _obstacleMask))
+                if (Physics.Raycast(transform.position, dirToTarget, out hit, distanceToTarget, _obstacleMask))
                 {
                     return false;
                 }
