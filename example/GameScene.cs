@@ -115,7 +115,7 @@ public static class GameScene
         goblin.AddComponent<Goblin>().Set("_index", "1");
         goblin.AddComponent<GoblinAttacking>().Set("_enemyStats", goblinStats).Set("_obstacleMask", (LayerMask)(1 << Obstacle))
             .Set("_arrowPrefab", goblinArrow);
-        Make("positionShoot", goblin.transform, new Vector3(0, 1f, 0.2f)).AddComponent<positionShoot>();
+        Make("positionShoot", goblin.transform, new Vector3(0, 1f, 0.2f)).AddComponent<PositionShoot>();
 
         var wall = Make("Wall", at: new Vector3(-12, 1.5f, 0), layer: Obstacle);
         Box(wall, Vector3.zero, new Vector3(0.5f, 4, 4));

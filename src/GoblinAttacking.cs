@@ -1,7 +1,7 @@
 /*
  * Goblin ranged AI. While the player is visible, it turns to face them every frame. When no attack
  * is pending, it runs AttackCoroutine, which waits 3 seconds, holds the Attack animator bool for
- * _attackDelay seconds, then clears IsAttacking. ShootArrow spawns the prefab at the positionShoot
+ * _attackDelay seconds, then clears IsAttacking. ShootArrow spawns the prefab at the PositionShoot
  * child, aims it at the player, plays the shot sound and sets the arrow's velocity.
  */
 using System.Collections;
@@ -19,9 +19,9 @@ public class GoblinAttacking : EnemyFOV
 
     private void Awake()
     {
-        // GetComponentInChildren also searches this object, so positionShoot must be on it or on a
+        // GetComponentInChildren also searches this object, so PositionShoot must be on it or on a
         // child.
-        _shootPosition = GetComponentInChildren<positionShoot>().transform;
+        _shootPosition = GetComponentInChildren<PositionShoot>().transform;
         _enemySounds = GetComponent<EnemySounds>();
     }
 

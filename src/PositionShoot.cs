@@ -1,5 +1,5 @@
 using UnityEngine;
 
-public class positionShoot : MonoBehaviour
+public class PositionShoot : MonoBehaviour
 {
 }
