@@ -1,7 +1,7 @@
 /*
  * Stat asset whose private serialized fields hold the live values. Damage, healing and weapon
  * changes all edit those fields, and the Character* getters read them back. Initialize copies the
- * fields into the inherited BaseOs properties once, then refills health and sets a base damage of
+ * fields into the inherited BaseSO properties once, then refills health and sets a base damage of
  * 5. Later changes are not mirrored into those properties. Because it is a ScriptableObject, every
  * component that references the same asset reads and writes the same numbers.
  */
@@ -9,7 +9,7 @@ using UnityEngine;
 
 [CreateAssetMenu(fileName = "New Character Stats", menuName = "CharacterStats/Default")]
 [System.Serializable]
-public class CharacterStats : BaseOs
+public class CharacterStats : BaseSO
 {
     [SerializeField] private int _health;
     [SerializeField] private int _damage;

@@ -4,7 +4,7 @@
  */
 using UnityEngine;
 
-public abstract class BaseOs : ScriptableObject
+public abstract class BaseSO : ScriptableObject
 {
     /// <summary>
     /// Varies for each character.
@@ -19,5 +19,5 @@ public abstract class BaseOs : ScriptableObject
 
     public RaceType Race { get; protected set; }
 
-    protected BaseOs() { }            
+    protected BaseSO() { }            
 }
