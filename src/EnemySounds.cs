@@ -37,7 +37,7 @@ public class EnemySounds : MonoBehaviour
     public AudioClip HitPlayerSound => _hitPlayerSound;
     public AudioClip ReactionSound => _reactionSound;
     public AudioClip HitSound => _hitSound;
-    public AudioClip HiVoiceSound => _hitVoiceSound;
+    public AudioClip HitVoiceSound => _hitVoiceSound;
     private void Awake()
     {
         // GetComponent returns the first AudioSource, so this must run before the AddComponent
