@@ -19,7 +19,7 @@ public class CameraRig : MonoBehaviour
     {
         if (target == null)
         {
-            target = GameObject.FindGameObjectWithTag("Player").transform;
+            target = GameObject.FindGameObjectWithTag(Tags.Player).transform;
         }
 
         mainCamera = Camera.main;

@@ -73,7 +73,7 @@ public class MovementTests
         using var s = Game();
         s.Run("look 50 0", "wait 0.1");
         Assert.Equal(50f, PlayerBody.eulerAngles.y, 1);
-        var follow = GameObject.FindGameObjectWithTag("PositionDefault").transform;
+        var follow = GameObject.FindGameObjectWithTag(Tags.PositionDefault).transform;
         s.Run("look 0 -200", "wait 0.1");
         Assert.Equal(270f, follow.localEulerAngles.x, 1);
         s.Run("look 0 20", "wait 0.1");
@@ -86,7 +86,7 @@ public class MovementTests
         using (var s = Game())
         {
             s.Run("press w", "wait 1", "release w");
-            var follow = GameObject.FindGameObjectWithTag("PositionDefault").transform;
+            var follow = GameObject.FindGameObjectWithTag(Tags.PositionDefault).transform;
             Assert.Equal(follow.position, Camera.main.transform.position);
             var rig = Object.FindObjectOfType<CameraRig>().transform;
             float gap = PlayerBody.position.z - rig.position.z;

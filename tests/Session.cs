@@ -33,7 +33,7 @@ public sealed class Session : IDisposable
         return s;
     }
 
-    public static Transform PlayerBody => GameObject.FindGameObjectWithTag("Player").transform;
+    public static Transform PlayerBody => GameObject.FindGameObjectWithTag(Tags.Player).transform;
     public static int Count(string text, string part) => text.Split(part).Length - 1;
 
     public void Dispose() => Assert.True(PlayerLoop.Errors == 0, _out.ToString());
