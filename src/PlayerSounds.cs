@@ -60,7 +60,6 @@ public class PlayerSounds : MonoBehaviour
     void Start()
     {
         _playerGeneral = GetComponent<PlayerGeneral>();
-        _playerGeneral = GetComponent<PlayerGeneral>();
         _audioSourceFootsteps = GetComponent<AudioSource>();
         _bow = GetComponentInChildren<Bow>();
         _audioSourceGeneral = gameObject.AddComponent<AudioSource>();
