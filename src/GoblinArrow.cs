@@ -14,13 +14,13 @@ public class GoblinArrow : MonoBehaviour
 
     private void OnTriggerEnter(Collider other) 
     {
-        PlayerSounds _playerSound = other.GetComponent<PlayerSounds>();
+        PlayerSounds playerSounds = other.GetComponent<PlayerSounds>();
 
         if (other.CompareTag(Tags.Player))
         {
             _stats.TakeDamage(_enemyStats.CharacterDamage);
-            _playerSound.AudioSourceGeneral.PlayOneShot(_playerSound.HitSound);
-            _playerSound.AudioSourceGeneral.PlayOneShot(_playerSound.HitVoiceFemaleSound);
+            playerSounds.AudioSourceGeneral.PlayOneShot(playerSounds.HitSound);
+            playerSounds.AudioSourceGeneral.PlayOneShot(playerSounds.HitVoiceFemaleSound);
             Destroy(gameObject);
         }
 
